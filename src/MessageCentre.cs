@@ -19,7 +19,8 @@ public class MessageCentre : MonoBehaviour {
 	}
 	
 	public void DisplayMessage (string message) {
-		itemInfoMesh.text = "space to buy \n" + message;
+		// An empty message clears the prompt too.
+		itemInfoMesh.text = message == string.Empty ? message : "space to buy \n" + message;
 	}
 	
 	public void SetShoppingList (string[] items, int[] quantityRemaining) {

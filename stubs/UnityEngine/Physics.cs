@@ -1,0 +1,67 @@
+// A plain stand-in for the Unity engine, not the engine: boxes that overlap, bodies that move by their
+// velocity and agents that walk straight to their destination. No gravity fall, no collision response.
+using System;
+using System.Linq;
+
+namespace UnityEngine {
+	public class Collider : Component {
+		public bool isTrigger;
+
+		// The world box, from the box's center, size and scale; rotation is ignored.
+		internal Vector3 min => Box(-0.5f);
+		internal Vector3 max => Box(0.5f);
+
+		Vector3 Box (float side) {
+			var box = (BoxCollider)this;
+			Vector3 scale = transform.lossyScale;
+			return transform.position + Vector3.Scale(scale, box.center) + Vector3.Scale(scale, box.size) * side;
+		}
+
+		internal bool Touches (Vector3 lo, Vector3 hi) => min.x <= hi.x && lo.x <= max.x && min.y <= hi.y && lo.y <= max.y && min.z <= hi.z && lo.z <= max.z;
+	}
+
+	public class BoxCollider : Collider {
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+	}
+
+	public class Rigidbody : Component {
+		public bool isKinematic, useGravity = true;
+		public Vector3 velocity;
+
+		public void AddForce (Vector3 force) { velocity += force * Time.deltaTime; }
+	}
+
+	public static class Physics {
+		// The colliders on the mask's layers whose box touches the sphere.
+		public static Collider[] OverlapSphere (Vector3 p, float radius, int mask) => Object.FindObjectsOfType<Collider>().Where(c => (mask >> c.gameObject.layer & 1) == 1 && Vector3.Distance(p, Nearest(c, p)) <= radius).ToArray();
+
+		static Vector3 Nearest (Collider c, Vector3 p) => new Vector3(Math.Clamp(p.x, c.min.x, c.max.x), Math.Clamp(p.y, c.min.y, c.max.y), Math.Clamp(p.z, c.min.z, c.max.z));
+	}
+
+	public class NavMeshAgent : Component {
+		public float speed = 3.5f;
+		Vector3 target;
+		bool hasPath;
+
+		public Vector3 destination {
+			get => target;
+			set { target = value; hasPath = true; }
+		}
+
+		public bool SetDestination (Vector3 d) {
+			destination = d;
+			return true;
+		}
+
+		// The distance left, 0 while it has no destination.
+		public float remainingDistance => hasPath ? Vector3.Distance(transform.position, target) : 0;
+
+		internal void Move () {
+			float step = speed * Time.deltaTime;
+			if (remainingDistance == 0) return;
+			transform.LookAt(target);
+			transform.position = remainingDistance <= step ? target : transform.position + (target - transform.position).normalized * step;
+		}
+	}
+}
