@@ -165,7 +165,7 @@ public static class Levels {
 	// A stock holder prefab with count items of that name.
 	static Transform Holder (string name, float cost, float width, int count) {
 		var g = new GameObject(name) { prefab = true, tag = "StockHolder" };
-		Box(g, new Vector3(width, 2, 1), true);
+		Box(g, new Vector3(width, 2, width), true);
 		Stock s = g.AddComponent<Stock>();
 		s.itemName = name;
 		s.cost = cost;

@@ -14,6 +14,8 @@ public class MenuTests {
 		Random.seed = 1;
 		Application.LoadLevel(level);
 		Engine.Frame();
+		// The last level's scripts may have run in that frame.
+		Time.timeScale = 1;
 		Engine.Frame();
 		AudioSource.heard.Clear();
 	}
