@@ -100,11 +100,12 @@ namespace UnityEngine {
 		// OnTriggerExit when it stops, to the scripts on both objects.
 		static void Triggers () {
 			Collider[] colliders = Object.FindObjectsOfType<Collider>();
+			var boxes = colliders.Select(c => (c.min, c.max)).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Length; i++) {
 				for (int j = i + 1; j < colliders.Length; j++) {
 					Collider a = colliders[i], b = colliders[j];
-					if ((a.isTrigger || b.isTrigger) && a.Touches(b.min, b.max)) now.Add((a, b));
+					if ((a.isTrigger || b.isTrigger) && Collider.Overlap(boxes[i], boxes[j])) now.Add((a, b));
 				}
 			}
 			foreach (var (a, b) in now.Where(p => !touching.Contains(p)).ToArray()) Trigger("OnTriggerEnter", a, b);

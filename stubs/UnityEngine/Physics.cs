@@ -17,7 +17,7 @@ namespace UnityEngine {
 			return transform.position + Vector3.Scale(scale, box.center) + Vector3.Scale(scale, box.size) * side;
 		}
 
-		internal bool Touches (Vector3 lo, Vector3 hi) => min.x <= hi.x && lo.x <= max.x && min.y <= hi.y && lo.y <= max.y && min.z <= hi.z && lo.z <= max.z;
+		internal static bool Overlap ((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b) => a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y && a.min.z <= b.max.z && b.min.z <= a.max.z;
 	}
 
 	public class BoxCollider : Collider {
