@@ -58,7 +58,7 @@ public static class Program {
 		}
 		foreach (PlayerController p in Object.FindObjectsOfType<PlayerController>()) now["player"] = p.transform.position + " items " + p.GetComponent<Player>().spawn.transform.childCount;
 		foreach (AI a in Object.FindObjectsOfType<AI>()) now["shopper " + a.gameObject.GetInstanceID()] = a.transform.position + " items " + a.spawn.transform.childCount;
-		now["resolution"] = Screen.currentResolution.width + "x" + Screen.currentResolution.height;
+		now["resolution"] = Screen.width + "x" + Screen.height;
 		now["full screen"] = Screen.fullScreen + "";
 		now["quality"] = QualitySettings.GetQualityLevel() + "";
 		now["cursor locked"] = Screen.lockCursor + "";

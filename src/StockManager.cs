@@ -56,7 +56,11 @@ public class StockManager : MonoBehaviour {
 		// Counts sides, since each aisle calls this twice; from the eighth call on a list is
 		// built.
 		if (aislesComplete >= 8) {
-			for (int i = 0; i < shoppingListLength; i++) {
+			for (int j = 0; j < usedNumbers.Length; j++) {
+				usedNumbers[j] = -1;
+			}
+			// With fewer stock entries than list lines, the rest of the list stays unset.
+			for (int i = 0; i < shoppingListLength && i < allStock.Count; i++) {
 				int random = Random.Range(0, allStock.Count);
 				bool found = false;
 				for (int j = 0; j < shoppingListLength; j++) {

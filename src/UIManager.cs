@@ -20,7 +20,7 @@ public class UIManager:MonoBehaviour
     {
         Screen.lockCursor = false;
         titleOriginalPos = title.position;
-        aboutOriginalPos = about.position;
+        aboutOriginalPos = about.localPosition;
         SetAudioValues ();
     }
 
@@ -75,7 +75,7 @@ public class UIManager:MonoBehaviour
                 break;
         case "fullscreen":
                 fullScreen = !fullScreen;
-                Screen.SetResolution(Screen.currentResolution.width, Screen.currentResolution.height, fullScreen);
+                Screen.SetResolution(Screen.width, Screen.height, fullScreen);
                 break;
         
         //graphics/quality control

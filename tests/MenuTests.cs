@@ -78,10 +78,10 @@ public class MenuTests {
 		Load("Menu");
 		Click("Options");
 		Click("1920x1080");
-		Assert.Equal(1080, Screen.currentResolution.height);
+		Assert.Equal(1080, Screen.height);
 		Click("fullscreen");
 		Assert.True(Screen.fullScreen);
-		Assert.Equal(1920, Screen.currentResolution.width);
+		Assert.Equal(1920, Screen.width);
 		Click("fullscreen");
 		Assert.False(Screen.fullScreen);
 		for (int q = 1; q <= 4; q++) {

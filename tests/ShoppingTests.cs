@@ -49,6 +49,11 @@ public class ShoppingTests {
 		Assert.Equal(6, List.Select(l => l.Split(" (")[0]).Distinct().Count());
 		Player.End();
 		Assert.Equal(wanted, Scores.itemsOnList);
+		// Built again with six stock entries, twice, then with three: no hang.
+		foreach (int n in new[] { 6, 6, 3 }) {
+			m.allStock.RemoveRange(n, m.allStock.Count - n);
+			Assert.True(System.Threading.Tasks.Task.Run(m.AisleFinished).Wait(5000));
+		}
 	}
 	
 	[Fact]

@@ -35,10 +35,13 @@ namespace UnityEngine {
 
 	public static class Screen {
 		public static bool lockCursor, fullScreen;
-		public static Resolution currentResolution = new Resolution { width = 1280, height = 720 };
+		public static int width = 1280, height = 720;
+		// The desktop's.
+		public static Resolution currentResolution = new Resolution { width = 2560, height = 1440 };
 
-		public static void SetResolution (int width, int height, bool full) {
-			currentResolution = new Resolution { width = width, height = height };
+		public static void SetResolution (int w, int h, bool full) {
+			width = w;
+			height = h;
 			fullScreen = full;
 		}
 	}
