@@ -14,10 +14,6 @@ public class StockManager : MonoBehaviour {
 	
 	private void Awake () {
 		shoppingList = new string[shoppingListLength];
-		for (int i = 0; i < usedNumbers.Length; i++) {
-			// -1 marks an empty slot, never a valid index.
-			usedNumbers[i] = -1;
-		}
 	}
 	
 	public Transform GetRandomToys () {
@@ -56,8 +52,9 @@ public class StockManager : MonoBehaviour {
 		// Counts sides, since each aisle calls this twice; from the eighth call on a list is
 		// built.
 		if (aislesComplete >= 8) {
-			for (int j = 0; j < usedNumbers.Length; j++) {
-				usedNumbers[j] = -1;
+			// Cleared for each list built; -1 marks an empty slot, never a valid index.
+			for (int i = 0; i < usedNumbers.Length; i++) {
+				usedNumbers[i] = -1;
 			}
 			// With fewer stock entries than list lines, the rest of the list stays unset.
 			for (int i = 0; i < shoppingListLength && i < allStock.Count; i++) {
