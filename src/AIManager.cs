@@ -41,7 +41,7 @@ public class AIManager : MonoBehaviour {
 					}
 					Vector3 potentialSpawn = new Vector3(xTargets[ran].position.x, 0, 0);
 					// Spawns only when no trolley lies within 8 units.
-					if (Physics.OverlapSphere(potentialSpawn, 8, (int)trolleyMask).Length == 0) {
+					if (Physics.OverlapSphere(potentialSpawn, 8, trolleyMask).Length == 0) {
 						Instantiate(AI, potentialSpawn, Quaternion.identity);
 						aiToSpawn--;
 					}
