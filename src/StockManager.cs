@@ -48,7 +48,7 @@ public class StockManager : MonoBehaviour {
 	
 	public void AisleFinished () {
 		aislesComplete++;
-		int[] quantities = new int[6];
+		int[] quantities = new int[shoppingListLength];
 		// Counts sides, since each aisle calls this twice; from the eighth call on a list is
 		// built.
 		if (aislesComplete >= 8) {
