@@ -18,7 +18,7 @@ public class EndGameManager : MonoBehaviour {
 		// Runs the ending at 5% speed; reset to 1 before loading the menu.
 		Time.timeScale = 0.05f;
 		endText.text += "Shopping accomplished: " + Scores.listItemsBought + "/" + Scores.itemsOnList +
-						"\nTime spent shopping: " + SetTimer(Scores.seconds) + 
+						"\nTime spent shopping: " + FormatTime(Scores.seconds) + 
 						"\nMoney spent on stuff you didn't want: $" + Scores.extraCost +
 						"\n\nSpacebar to return to menu";
 	}
@@ -35,7 +35,7 @@ public class EndGameManager : MonoBehaviour {
 		}
 	}
 	
-	public string SetTimer (float s) {
+	public string FormatTime (float s) {
 		// Formats as mm:ss, e.g. 125.7 becomes 02:05.
 		int mins = (int)(s/60);
 		int secs = (int)(s%60);
