@@ -36,7 +36,10 @@ namespace UnityEngine {
 		// The colliders on the mask's layers whose box touches the sphere.
 		public static Collider[] OverlapSphere (Vector3 p, float radius, int mask) => Object.FindObjectsOfType<Collider>().Where(c => (mask >> c.gameObject.layer & 1) == 1 && Vector3.Distance(p, Nearest(c, p)) <= radius).ToArray();
 
-		static Vector3 Nearest (Collider c, Vector3 p) => new Vector3(Math.Clamp(p.x, c.min.x, c.max.x), Math.Clamp(p.y, c.min.y, c.max.y), Math.Clamp(p.z, c.min.z, c.max.z));
+		static Vector3 Nearest (Collider c, Vector3 p) {
+			Vector3 min = c.min, max = c.max;
+			return new Vector3(Math.Clamp(p.x, min.x, max.x), Math.Clamp(p.y, min.y, max.y), Math.Clamp(p.z, min.z, max.z));
+		}
 	}
 
 	public class NavMeshAgent : Component {
